@@ -1,0 +1,78 @@
+using UnityEngine;
+using System.Collections;
+/// <summary>
+/// Builds a flat grid of 5 by 5 cells on the xz plane and puts it into this object's mesh.
+/// </summary>
+public class DungeonGen : MonoBehaviour {
+
+		ArrayList dungeon;
+		// Use this for initialization
+		void Start () {
+		
+				GenerateNow(20, 10, 10);
+
+		}
+		
+		/// <summary>
+		/// theSeed is not read; the layout depends only on width and height.
+		/// </summary>
+		void GenerateNow ( int theSeed, int dunWidth, int dunHeight)
+		{
+		   
+				dungeon = new ArrayList();
+				for(int iwidth = 0; iwidth < dunWidth; iwidth++)
+				{
+						for(int iheight = 0; iheight < dunHeight; iheight++)
+						{
+						   Vector3[] theVerts = new Vector3[4];
+						   theVerts[0].x = iwidth*5;
+						   theVerts[0].z = iheight*5;
+						   theVerts[1].x = (iwidth+1)*5;
+						   theVerts[1].z = iheight*5;
+						   theVerts[2].x = (iwidth+1)*5;
+						   theVerts[2].z = (iheight+1)*5;
+						   theVerts[3].x = iwidth*5;
+						   theVerts[3].z = (iheight+1)*5;
+							dungeon.Add(theVerts);
+						}
+				}
+				
+				         
+				MeshFilter theFilter = (MeshFilter)GetComponent("MeshFilter");
+				
+				Mesh theMesh = new Mesh();
+				// Six slots per cell are reserved but only four are filled, so the last third of
+				// the array stays at the origin.
+				Vector3[] newVerts = new Vector3[dungeon.Count * 2 * 3];
+				int currentVert = 0;
+				for(int i = 0; i < dungeon.Count; i++)
+				{   
+				    Vector3[] sep = (Vector3[])dungeon[i];		
+					
+				   newVerts[currentVert] = sep[0];
+				   currentVert ++;  
+				   newVerts[currentVert] = sep[1];
+				   currentVert ++;   
+				   newVerts[currentVert] = sep[2];
+				   currentVert ++;   
+				   newVerts[currentVert] = sep[3];
+				   currentVert ++;  
+				   
+				}
+
+				theMesh.vertices = newVerts;
+                // Indices run straight 0..n-1, so every three consecutive vertices form one
+                // triangle.
+                int[] ttris = new int[newVerts.Length];
+                for(int i = 0; i < ttris.Length; i++)
+                {
+                		ttris[i] = i;
+                }
+                
+                theMesh.triangles = ttris;
+
+                theFilter.mesh = theMesh;
+                theFilter.mesh.RecalculateBounds();
+
+		}
+}

@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class PillarLitScript : MonoBehaviour
+{
+		GameObject theCam;
+		
+		// Use this for initialization
+		void Start()
+		{	
+				// Uniform random width between 0.9 and 1.1, height kept at 1.
+				Vector3 iscale = new Vector3(1, 1, 1);
+				iscale *= Random.Range(0.9f, 1.1f);
+				iscale.y = 1;
+				transform.localScale = iscale;
+				
+				theCam = GameObject.Find("Main Camera");
+				// The child named Tube.002 is hidden on spawn.
+				Transform topp = transform.Find("Tube.002");
+				topp.gameObject.renderer.enabled = false;
+
+		}
+	
+		void FixedUpdate()
+		{
+				Vector3 campoo = theCam.transform.position;
+				// Removed once the camera is more than 350 past it.
+				if(campoo.z > transform.position.z + 350)
+				{
+						Destroy(gameObject);
+				}
+
+		}
+		
+}
