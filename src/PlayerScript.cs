@@ -21,12 +21,12 @@ public class PlayerScript : MonoBehaviour
 	/// Combo entries are strings; only Count is used for scoring, so failure messages added to it
 	/// also raise the multiplier.
 	/// </summary>
-	public ArrayList combo;
+	public ArrayList combo = new ArrayList();
 
 	public AudioClip boardSoundA;
 	public AudioClip boardSoundB;
 	public AudioClip boardSoundC;
-	bool playSound;
+	bool playSound = true;
 	///
 	public Vector3 moveVector = new Vector3(0.3f, 0, 0.5f);
 	/// <summary>
@@ -93,7 +93,7 @@ public class PlayerScript : MonoBehaviour
 		textScore=(TextMesh)textScoreGO.GetComponent ("TextMesh");
 
 		// 1-3 pick a clip, 4 means muted; a missing key defaults to clip B. playSound starts
-		// false, so nothing sounds until a key is pressed.
+		// true, so only the mute choice silences the board.
 		int soundType=PlayerPrefs.GetInt ("hoverboardSound", 2);
 
 		if(soundType==1)
@@ -150,7 +150,6 @@ public class PlayerScript : MonoBehaviour
 				menuMode=true;
 		}
 
-		// combo must be assigned before the first step; it is only created here when a combo ends.
 		textMultiplier.text=combo.Count.ToString();
 		textCombo.text=comboScore.ToString();
 		textScore.text=totalScore.ToString();
@@ -353,10 +352,6 @@ public class PlayerScript : MonoBehaviour
 			if(!menuMode) {
 				if(Input.GetButton ("Jump")) {
 					crouching=true;
-				} else if(crouching) {
-					playerModels.animation.Play("jump");
-					crouching=false;
-					moveVector.y+=jumpSrength;
 				}
 			}
 
