@@ -111,12 +111,12 @@ public static class Host {
 		foreach (string text in new[] { "textMultiplier", "textCombo", "textScore" })
 			Child(gui, text).AddComponent<TextMesh>();
 
-		// Low boxes that the rider rides up onto.
+		// Low boxes beside the start line that the rider can ride up onto.
 		for (int z = 100; z <= 300; z += 100) {
 			GameObject ramp = new GameObject("Ramp");
 			ramp.AddComponent<RampScript>();
-			Box(ramp, 8, new Vector3(20, 2, 10));
-			ramp.transform.position = new Vector3(0, 0, z);
+			Box(ramp, 8, new Vector3(20, 1, 10));
+			ramp.transform.position = new Vector3(-20, 0, z);
 		}
 
 		GameObject lava = new GameObject("Lava");

@@ -98,7 +98,7 @@ namespace UnityEngine {
 		}
 
 		public Vector3 localEulerAngles { set => turn = Turn.Euler(value); }
-		public Vector3 eulerAngles { set => turn = parentTransform == null ? Turn.Euler(value) : parentTransform.worldTurn.inverse * Turn.Euler(value); }
+		public Vector3 eulerAngles { get => worldTurn.angles; set => turn = parentTransform == null ? Turn.Euler(value) : parentTransform.worldTurn.inverse * Turn.Euler(value); }
 
 		// Setting the parent keeps the world position.
 		public Transform parent {

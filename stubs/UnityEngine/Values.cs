@@ -88,6 +88,13 @@ namespace UnityEngine {
 			a.w * b.y - a.x * b.z + a.y * b.w + a.z * b.x,
 			a.w * b.z + a.x * b.y - a.y * b.x + a.z * b.w);
 		public Turn inverse => new Turn(w, -x, -y, -z);
+
+		// Back to euler angles, 0 to 360 degrees, in the same order.
+		public Vector3 angles => new Vector3(
+			Degrees(Math.Asin(Math.Clamp(2 * (w * x - y * z), -1, 1))),
+			Degrees(Math.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y))),
+			Degrees(Math.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z))));
+		static float Degrees(double radians) => (float)((radians * 180 / Math.PI + 360) % 360);
 		public Vector3 Apply(Vector3 v) {
 			Turn r = this * new Turn(0, v.x, v.y, v.z) * inverse;
 			return new Vector3(r.x, r.y, r.z);
