@@ -49,17 +49,19 @@ public class JobTests : Game {
 	public void TimedRunShowsItsClockAndAtTwoMinutesSavesTheRecordsAndShowsTheMenu() {
 		PlayerPrefs.SetInt("bestScore", 5000);
 		PlayerPrefs.SetInt("lastScore", 5000);
+		Do("seed 5");
 		Ride("Play");
 		Assert.Contains("label 0:07", Do("step 349"));
 		Do("hold Escape", "step", "release Escape");
 		Assert.True(Player.menuMode);
 		Do("click Play", "step");
+		Assert.Contains("label 1:15", Do("step 3749"));
+		Do("step 2200");
+		int score = int.Parse(Text("textScore")) + 20;
 		Jump(20);
-		Assert.Contains("label 1:15", Do("step 3728"));
-		string frame = Do("step 2252");
+		string frame = Do("step 40");
 		Assert.True(Player.menuMode);
-		int score = PlayerPrefs.GetInt("lastScore", 0);
-		Assert.InRange(score, 20, 4999);
+		Assert.Equal(score, PlayerPrefs.GetInt("lastScore", 0));
 		Assert.Equal(5000, PlayerPrefs.GetInt("bestScore", 0));
 		Assert.Contains("label Last Score: " + score, frame);
 		Assert.Contains("label Last Combo: " + PlayerPrefs.GetInt("lastCombo", 0), frame);
@@ -102,6 +104,9 @@ public class JobTests : Game {
 		float y = Player.transform.position.y;
 		Do("step 5");
 		Assert.NotEqual(y, Player.transform.position.y);
+		Do("axis Horizontal 1");
+		StepUntil(() => Player.transform.position.x == 50);
+		Assert.True(Player.moveVector.x < 0);
 	}
 
 	[Fact]
@@ -113,6 +118,7 @@ public class JobTests : Game {
 		Assert.Equal("220", Text("textCombo"));
 		Do("step 20");
 		Assert.InRange(Player.timeWarp, 0.19f, 0.21f);
+		Assert.InRange(((AudioSource)Player.GetComponent("AudioSource")).pitch, 0, 0.5f);
 		StepUntil(() => !Player.slowMo);
 		float warp = Player.timeWarp;
 		Do("step");
@@ -250,6 +256,7 @@ public class JobTests : Game {
 		Assert.Equal(new float[] { 0, 100, 200, 300 }, floors.Select(z => z - floors[0]));
 		Assert.InRange(floors[0], cam.position.z - 350, cam.position.z - 250);
 		Assert.All(Live("Pillar"), p => Assert.True(p.transform.position.z >= cam.position.z - 350));
+		Assert.NotEmpty(Live("PillarLit"));
 		Assert.All(Live("PillarLit"), p => Assert.InRange(p.transform.localScale.x, 0.9f, 1.1f));
 		Assert.All(Live("PillarLit"), p => Assert.False(p.transform.Find("Tube.002").gameObject.renderer.enabled));
 		Assert.All(Live("Pillar(Clone)"), p => Assert.InRange(p.transform.localScale.x, 0.7f, 5));
