@@ -21,38 +21,34 @@ public static class Host {
 
 	// Carries out one command and gives back what it prints.
 	public static string Command(string line) {
-		string[] words = line.Trim().Split(' ', 3);
-		string name = words.Length > 1 ? words[1] : "";
+		string[] words = line.Trim().Split(' ', 2);
+		string rest = words.Length > 1 ? words[1] : "";
+		string[] axis = rest.Split(' ');
 		int n = 1;
 		float value = 0;
-		if ((words[0] == "step" && words.Length > 1 || words[0] == "seed") && !int.TryParse(name, out n)
-			|| words[0] == "axis" && (words.Length < 3 || !float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out value)))
-			return "cannot read the number in: " + line + "\n";
 		switch (words[0]) {
-			case "step":
+			case "step" when rest == "" || int.TryParse(rest, out n):
 				for (int i = 0; i < n; i++)
 					Engine.Step();
 				return Frame();
-			case "hold":
-			case "release":
-				Input.SetButton(name, words[0] == "hold");
+			case "hold" or "release" when rest != "":
+				Input.SetButton(rest, words[0] == "hold");
 				return "";
-			case "axis":
-				Input.SetAxis(name, value);
+			case "axis" when axis.Length == 2 && float.TryParse(axis[1], NumberStyles.Float, CultureInfo.InvariantCulture, out value):
+				Input.SetAxis(axis[0], value);
 				return "";
-			case "seed":
+			case "seed" when int.TryParse(rest, out n):
 				Random.seed = n;
 				return "";
 			case "click":
-				string caption = line.Trim().Substring(6);
 				foreach (Drawn d in GUI.drawn)
-					if (d.kind == "button" && d.text == caption) {
+					if (d.kind == "button" && d.text == rest) {
 						GUI.click = new Vector2(d.rect.x + d.rect.width / 2, d.rect.y + d.rect.height / 2);
 						return "";
 					}
-				return "the last frame shows no button " + caption + "\n";
+				return "the last frame shows no button " + rest + "\n";
 		}
-		return "unknown command: " + line + "\n";
+		return "unknown command, or a bad argument: " + line + "\n";
 	}
 
 	// The screen as text: the GUI calls of the last step, then each live object and what it shows.
