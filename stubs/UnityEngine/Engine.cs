@@ -109,12 +109,12 @@ namespace UnityEngine {
 
 		public static void Step() {
 			step++;
-			foreach (MonoBehaviour b in Behaviours())
+			List<MonoBehaviour> all = live.SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => b.enabled).ToList();
+			foreach (MonoBehaviour b in all)
 				if (!b.started) {
 					b.started = true;
 					Call(b, "Start");
 				}
-			List<MonoBehaviour> all = Behaviours();
 			foreach (MonoBehaviour b in all)
 				Call(b, "FixedUpdate");
 			foreach (MonoBehaviour b in all)
@@ -135,8 +135,6 @@ namespace UnityEngine {
 			if (pending != null)
 				Load(pending);
 		}
-
-		static List<MonoBehaviour> Behaviours() => live.SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => b.enabled).ToList();
 
 		// The engine calls these private methods by reflection.
 		static void Call(MonoBehaviour b, string method) {
