@@ -41,8 +41,7 @@ public class DungeonGen : MonoBehaviour {
 				MeshFilter theFilter = (MeshFilter)GetComponent("MeshFilter");
 				
 				Mesh theMesh = new Mesh();
-				// Six slots per cell are reserved but only four are filled, so the last third of
-				// the array stays at the origin.
+				// Six slots per cell: its two triangles, corners 0-1-2 and 0-2-3.
 				Vector3[] newVerts = new Vector3[dungeon.Count * 2 * 3];
 				int currentVert = 0;
 				for(int i = 0; i < dungeon.Count; i++)
@@ -55,6 +54,10 @@ public class DungeonGen : MonoBehaviour {
 				   currentVert ++;   
 				   newVerts[currentVert] = sep[2];
 				   currentVert ++;   
+				   newVerts[currentVert] = sep[0];
+				   currentVert ++;
+				   newVerts[currentVert] = sep[2];
+				   currentVert ++;
 				   newVerts[currentVert] = sep[3];
 				   currentVert ++;  
 				   

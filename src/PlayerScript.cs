@@ -192,7 +192,7 @@ public class PlayerScript : MonoBehaviour
 
 		audio.pitch*=timeWarp;
 		
-		if(playSound) {
+		if(playSound && !audio.isPlaying) {
 			audio.Play();
 		}
 
@@ -549,13 +549,14 @@ public class PlayerScript : MonoBehaviour
 		
 		// XAxis Limit!!
 		if(transform.position.x<-50) {
-			// Side walls at ±50 reflect sideways speed; only the transform is clamped, so
-			// thePosition can still lie outside.
+			// Side walls at ±50 reflect sideways speed and put the rider back on the wall.
 			moveVector.x*=-1;
+			thePosition.x=-50;
 			transform.position=new Vector3(-50, transform.position.y, transform.position.z);
 		}
 		if(transform.position.x>50) {
 			moveVector.x*=-1;
+			thePosition.x=50;
 			transform.position=new Vector3(50, transform.position.y, transform.position.z);
 		}
 
@@ -619,7 +620,7 @@ public class PlayerScript : MonoBehaviour
 		
 			if(!freeride) {	
 				// Seconds within the minute, zero padded. E.g. 75.4 elapsed shows "1:15".
-				string time=Mathf.Round((currentTime-startTime)%60).ToString();
+				string time=Mathf.Floor((currentTime-startTime)%60).ToString();
 				
 				if(time.Length<2)
 					time="0"+time;

@@ -49,14 +49,14 @@ public class JobTests : Game {
 	public void TimedRunShowsItsClockAndAtTwoMinutesSavesTheRecordsAndShowsTheMenu() {
 		PlayerPrefs.SetInt("bestScore", 5000);
 		PlayerPrefs.SetInt("lastScore", 5000);
-		Do("seed 5");
+		Do("seed 7");
 		Ride("Play");
-		Assert.Contains("label 0:07", Do("step 349"));
+		Assert.Contains("label 0:07", Do("step 375"));
 		Do("hold Escape", "step", "release Escape");
 		Assert.True(Player.menuMode);
 		Do("click Play", "step");
-		Assert.Contains("label 1:15", Do("step 3749"));
-		Do("step 2200");
+		Assert.Contains("label 1:15", Do("step 3775"));
+		Do("step 2174");
 		int score = int.Parse(Text("textScore")) + 20;
 		Jump(20);
 		string frame = Do("step 40");
@@ -107,6 +107,7 @@ public class JobTests : Game {
 		Do("axis Horizontal 1");
 		StepUntil(() => Player.transform.position.x == 50);
 		Assert.True(Player.moveVector.x < 0);
+		Assert.Equal(50, Player.thePosition.x);
 	}
 
 	[Fact]
@@ -224,9 +225,11 @@ public class JobTests : Game {
 		Do("step 100");
 		Vector3 move = Player.moveVector;
 		Do("step");
-		Assert.Equal(move.z + Math.Abs(move.x) - 1.1f * Math.Max(move.y, 0), ((AudioSource)Player.GetComponent("AudioSource")).pitch, 3);
+		AudioSource audio = (AudioSource)Player.GetComponent("AudioSource");
+		Assert.Equal(move.z + Math.Abs(move.x) - 1.1f * Math.Max(move.y, 0), audio.pitch, 3);
+		Assert.True(audio.time > 0.02f);
 		Do("hold SoundD", "step", "release SoundD");
-		Assert.DoesNotContain("sound board", Do("step"));
+		Assert.DoesNotContain("sound board", Do("step 50"));
 		Engine.Load("Caverns");
 		Assert.DoesNotContain("sound board", Do("step"));
 		Do("hold SoundB", "step", "release SoundB");
@@ -275,9 +278,15 @@ public class JobTests : Game {
 		Mesh mesh = filter.mesh;
 		Assert.Equal(600, mesh.vertices.Length);
 		Assert.Equal(new Vector3(5, 0, 5), mesh.vertices[2]);
-		Assert.Equal(new Vector3(0, 0, 5), mesh.vertices[4]);
-		Assert.Equal(new Vector3(50, 0, 50), mesh.vertices[398]);
+		Assert.Equal(new Vector3(0, 0, 5), mesh.vertices[5]);
+		Assert.Equal(new Vector3(50, 0, 50), mesh.vertices[598]);
 		Assert.Equal(new Vector3(50, 0, 50), mesh.bounds.max);
 		Assert.Equal(Enumerable.Range(0, 600), mesh.triangles);
+		// Each triangle is half of one cell.
+		for (int i = 0; i < 600; i += 3) {
+			Vector3 a = mesh.vertices[i], b = mesh.vertices[i + 1], c = mesh.vertices[i + 2];
+			Assert.Equal(12.5f, Math.Abs((b.x - a.x) * (c.z - a.z) - (c.x - a.x) * (b.z - a.z)) / 2);
+			Assert.All(new[] { b, c }, v => Assert.True(Math.Abs(v.x - a.x) <= 5 && Math.Abs(v.z - a.z) <= 5));
+		}
 	}
 }

@@ -15,24 +15,29 @@ namespace UnityEngine {
 		public Material material = new Material();
 	}
 
-	// Blank placeholders: a name and nothing to show or play.
+	// Blank placeholders: a name and nothing to show; a clip is a second of silence.
 	public class Texture2D : Object {
 	}
 
 	public class AudioClip : Object {
+		public float length => 1;
 	}
 
+	// Play starts the clip from its beginning and it sounds for its length, or until another clip is
+	// set; the pitch is kept, not heard.
 	public class AudioSource : Behaviour {
 		public AudioClip clip;
 		public float pitch = 1;
-		int playedStep = -1;
+		AudioClip playing;
+		float started;
 
-		// The clip sounds in the step in which Play was called.
 		public void Play() {
-			playedStep = Engine.step;
+			playing = clip;
+			started = Time.time;
 		}
 
-		public bool isPlaying => playedStep == Engine.step;
+		public float time => Time.time - started;
+		public bool isPlaying => playing != null && playing == clip && time < clip.length;
 	}
 
 	public class TextMesh : Component {

@@ -90,7 +90,6 @@ namespace UnityEngine {
 		public static List<GameObject> live = new List<GameObject>();
 		internal static List<GameObject> dying = new List<GameObject>();
 		internal static string pending;
-		internal static int step;
 
 		// Every object leaves the scene and the scene registered under the name is built.
 		public static void Load(string name) {
@@ -108,7 +107,6 @@ namespace UnityEngine {
 		}
 
 		public static void Step() {
-			step++;
 			List<MonoBehaviour> all = live.SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => b.enabled).ToList();
 			foreach (MonoBehaviour b in all)
 				if (!b.started) {

@@ -46,7 +46,7 @@ namespace UnityEngine {
 	public static class Mathf {
 		public const float PI = (float)Math.PI;
 		public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
-		public static float Round(float f) => (float)Math.Round(f);
+		public static float Floor(float f) => (float)Math.Floor(f);
 	}
 
 	public static class Random {
