@@ -51,12 +51,12 @@ public class CavernScript : MonoBehaviour
 					  if(playerScript.moveVector.z > 1.5f && Random.Range(0f, 20f) < 5f)
 					  {
 					  
-						    GameObject instantCave;
+						    GameObject pillar;
 							// The rare pillar is picked 3 times in 30.
 							if(Random.Range(0, 30) < 3)
-								instantCave = (GameObject)Instantiate(pillarPieceB);
+								pillar = (GameObject)Instantiate(pillarPieceB);
 							else 
-								instantCave = (GameObject)Instantiate(pillarPiece);
+								pillar = (GameObject)Instantiate(pillarPiece);
 							Vector3 iposition = new Vector3(0, 0, 0);
 							iposition.z = transform.position.z + (100 * floorSize);
 						
@@ -80,7 +80,7 @@ public class CavernScript : MonoBehaviour
 								  iposition.x = Random.Range(45f, 50f);
 							}
 							
-							instantCave.transform.position = iposition;
+							pillar.transform.position = iposition;
 							
 						 }
 						

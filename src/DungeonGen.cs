@@ -46,19 +46,19 @@ public class DungeonGen : MonoBehaviour {
 				int currentVert = 0;
 				for(int i = 0; i < dungeon.Count; i++)
 				{   
-				    Vector3[] sep = (Vector3[])dungeon[i];		
+				    Vector3[] cell = (Vector3[])dungeon[i];		
 					
-				   newVerts[currentVert] = sep[0];
+				   newVerts[currentVert] = cell[0];
 				   currentVert ++;  
-				   newVerts[currentVert] = sep[1];
+				   newVerts[currentVert] = cell[1];
 				   currentVert ++;   
-				   newVerts[currentVert] = sep[2];
+				   newVerts[currentVert] = cell[2];
 				   currentVert ++;   
-				   newVerts[currentVert] = sep[0];
+				   newVerts[currentVert] = cell[0];
 				   currentVert ++;
-				   newVerts[currentVert] = sep[2];
+				   newVerts[currentVert] = cell[2];
 				   currentVert ++;
-				   newVerts[currentVert] = sep[3];
+				   newVerts[currentVert] = cell[3];
 				   currentVert ++;  
 				   
 				}
@@ -66,13 +66,13 @@ public class DungeonGen : MonoBehaviour {
 				theMesh.vertices = newVerts;
                 // Indices run straight 0..n-1, so every three consecutive vertices form one
                 // triangle.
-                int[] ttris = new int[newVerts.Length];
-                for(int i = 0; i < ttris.Length; i++)
+                int[] tris = new int[newVerts.Length];
+                for(int i = 0; i < tris.Length; i++)
                 {
-                		ttris[i] = i;
+                		tris[i] = i;
                 }
                 
-                theMesh.triangles = ttris;
+                theMesh.triangles = tris;
 
                 theFilter.mesh = theMesh;
                 theFilter.mesh.RecalculateBounds();

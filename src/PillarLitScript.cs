@@ -15,8 +15,8 @@ public class PillarLitScript : MonoBehaviour
 				
 				theCam = GameObject.Find("Main Camera");
 				// The child named Tube.002 is hidden on spawn.
-				Transform topp = transform.Find("Tube.002");
-				topp.gameObject.renderer.enabled = false;
+				Transform tube = transform.Find("Tube.002");
+				tube.gameObject.renderer.enabled = false;
 
 		}
 	

@@ -407,8 +407,8 @@ public class PlayerScript : MonoBehaviour
 			Vector3 startpos=new Vector3(thePosition.x, thePosition.y+7, thePosition.z);
             Ray myRay=new Ray(startpos, -Vector3.up);
             RaycastHit myHit = new RaycastHit();
-			int theInt=1 << 8;      // bit shift the index of the layer (8) to get a bit mask
-            if (Physics.Raycast(myRay, out myHit, 7.5f, theInt)) {
+			int layerMask=1 << 8;      // bit shift the index of the layer (8) to get a bit mask
+            if (Physics.Raycast(myRay, out myHit, 7.5f, layerMask)) {
 				slowMo=false;
 				// Going up, the snap becomes vertical speed so ramps launch the rider; falling
 				// speed is zeroed on contact.
@@ -436,7 +436,7 @@ public class PlayerScript : MonoBehaviour
 
 			float rayStrength=(lastPos-thePosition).magnitude;
 			
-			if (Physics.Raycast(myRay, out myHit, rayStrength, theInt)) {
+			if (Physics.Raycast(myRay, out myHit, rayStrength, layerMask)) {
 				moveVector.y=0;
 				combo.Add ("SMASH!");
 				comboScore=0;
@@ -444,10 +444,10 @@ public class PlayerScript : MonoBehaviour
 				recoveryTime=100;
             }
 			
-			theInt=1 << 9;   // bit shift the index of the layer (9) to get a bit mask
+			layerMask=1 << 9;   // bit shift the index of the layer (9) to get a bit mask
 			
 			// Passing close to a layer-9 object gives a bonus at most once every 20 steps.
-			if (Physics.Raycast (myRay, out myHit, rayStrength, theInt) && singeTime==0) {//SINGE!!!
+			if (Physics.Raycast (myRay, out myHit, rayStrength, layerMask) && singeTime==0) {//SINGE!!!
 				singeTime=20;
 				combo.Add ("Singe Bonus!");
 				comboScore+=100;
@@ -504,22 +504,22 @@ public class PlayerScript : MonoBehaviour
 
 		// Rotate the board/character to match velocity!
 
-		float theScale=Mathf.Atan2(moveVector.z, moveVector.x);
+		float yaw=Mathf.Atan2(moveVector.z, moveVector.x);
 		// Converts radians to degrees; yaw is 0 when moving straight along +z. Pitch is capped at
 		// 25 degrees.
-		theScale/=Mathf.PI/180;
-		theScale-=90;
-		theScale*=-1;
+		yaw/=Mathf.PI/180;
+		yaw-=90;
+		yaw*=-1;
 		
-		float theScale2=Mathf.Atan2(moveVector.z, moveVector.y);
-		theScale2/=Mathf.PI/180;
-		theScale2-=90;
+		float pitch=Mathf.Atan2(moveVector.z, moveVector.y);
+		pitch/=Mathf.PI/180;
+		pitch-=90;
 
 
-		if(theScale2>25) theScale2=25;
+		if(pitch>25) pitch=25;
 		
 		
-		transform.eulerAngles=new Vector3(theScale2, theScale, moveVector.x*-20);
+		transform.eulerAngles=new Vector3(pitch, yaw, moveVector.x*-20);
 
 
 		// BOB BOB BOB BOB BOB BOB BOB BOB BOB BOB BOB BOB BOB BOB BOB 
@@ -565,34 +565,34 @@ public class PlayerScript : MonoBehaviour
 	void OnGUI()
 	{
 		if(menuMode) {
-			Vector2 RectWidthHeight=new Vector2(10, 10);
+			Vector2 panelPos=new Vector2(10, 10);
 
 			// Menu panel sits a quarter across and is kept at least 5 pixels from the screen edge.
-			RectWidthHeight.x=(Screen.width/4)-150;
-			if(RectWidthHeight.x<5) RectWidthHeight.x=5;
+			panelPos.x=(Screen.width/4)-150;
+			if(panelPos.x<5) panelPos.x=5;
 
-			RectWidthHeight.y=(Screen.height/2)-290;
-			if(RectWidthHeight.y<5) RectWidthHeight.y=5;
+			panelPos.y=(Screen.height/2)-290;
+			if(panelPos.y<5) panelPos.y=5;
 
 			Rect theRect3=new Rect(Screen.width-343, Screen.height-188, 343, 188);
 			GUI.DrawTexture(theRect3, theLogotex);
 			
-			Rect theRect=new Rect(RectWidthHeight.x, RectWidthHeight.y, 300, 580);
+			Rect theRect=new Rect(panelPos.x, panelPos.y, 300, 580);
 			GUI.DrawTexture(theRect, theBGtex);
 						
-			Rect theRect2=new Rect(RectWidthHeight.x+90, RectWidthHeight.y+10, 300, 20);
+			Rect theRect2=new Rect(panelPos.x+90, panelPos.y+10, 300, 20);
 			GUI.Label(theRect2, "Best Score: "+bestScore);
 			
-			Rect theRect3b=new Rect(RectWidthHeight.x+90, RectWidthHeight.y+25, 300, 20);
+			Rect theRect3b=new Rect(panelPos.x+90, panelPos.y+25, 300, 20);
 			GUI.Label(theRect3b, "Best Combo: "+bestCombo);
 
-			theRect2=new Rect(RectWidthHeight.x+90, RectWidthHeight.y+50, 300, 20);
+			theRect2=new Rect(panelPos.x+90, panelPos.y+50, 300, 20);
 			GUI.Label(theRect2, "Last Score: "+lastScore);
 			
-			theRect3b=new Rect(RectWidthHeight.x+90, RectWidthHeight.y+65, 300, 20);
+			theRect3b=new Rect(panelPos.x+90, panelPos.y+65, 300, 20);
 			GUI.Label(theRect3b, "Last Combo: "+lastCombo);
 			
-			Rect theRect4=new Rect(RectWidthHeight.x+40, RectWidthHeight.y+90, 200, 40);
+			Rect theRect4=new Rect(panelPos.x+40, panelPos.y+90, 200, 40);
 			if(GUI.Button (theRect4, "Play")) {
 				// Starting a run resets the clock and clears last scores, so they show this run
 				// only.
@@ -607,14 +607,14 @@ public class PlayerScript : MonoBehaviour
 			}
 			
 			
-			Rect theRect5=new Rect(RectWidthHeight.x+40, RectWidthHeight.y+135, 200, 40);
+			Rect theRect5=new Rect(panelPos.x+40, panelPos.y+135, 200, 40);
 			if(GUI.Button (theRect5, "Free Ride")) {
 				menuMode=false;
 				freeride=true;
 			}
 			
 			
-			Rect theRect6=new Rect(RectWidthHeight.x+20, RectWidthHeight.y+180, 270, 600);
+			Rect theRect6=new Rect(panelPos.x+20, panelPos.y+180, 270, 600);
 			GUI.Label(theRect6, "___Controls:___\nLeft/Right arrows: steer\nHold Space: crouch (and speed up)\nRelease Space: Jump\nUp/Down: Trick (when in the air)\n\nTab: Toggle Camera views\nnumber keys 1-3: Change hoverboard sound\nnumber key 4: mute hoverboard.\n\nEscape key: Quit to menu\n\n\n___Instructions:___\nyou have two minutes to get as high a score as you can.\n\nQuickly string tricks and stunts together to get bigger combos for better scores.\n\n\n___About:___\nGame made in 48 Hours for LudumDare48 #15\n(ludumdare.com)\n\nspecial thanks go to everyonein #ludumdare as well as #unity3d\n\nExtra special thanks to you guys who played all my builds during the weekend, you rock! :)");
 		} else {
 		
