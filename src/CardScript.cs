@@ -34,7 +34,7 @@ public class CardScript : MonoBehaviour
 						{
 								// Each newer entry moves this card 0.1 up and back and 0.2
 								// sideways; three entries behind gives (0.6, 0.3, 0.3).
-								float offset = (float)(playerScript.combo.Count - thisComboPlace) * 0.1f;
+								float offset = (playerScript.combo.Count - thisComboPlace) * 0.1f;
 								transform.localPosition = new Vector3(offset*2, offset, offset);
 						}else if(playerScript.combo.Count <= thisComboPlace)
 						{

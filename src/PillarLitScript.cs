@@ -22,9 +22,8 @@ public class PillarLitScript : MonoBehaviour
 	
 		void FixedUpdate()
 		{
-				Vector3 campoo = theCam.transform.position;
 				// Removed once the camera is more than 350 past it.
-				if(campoo.z > transform.position.z + 350)
+				if(theCam.transform.position.z > transform.position.z + 350)
 				{
 						Destroy(gameObject);
 				}

@@ -18,10 +18,9 @@ public class PillarScript : MonoBehaviour
 	
 		void FixedUpdate()
 		{
-  				Vector3 campoo = theCam.transform.position;
 				// Removed once the camera is more than 350 past it, the same distance at which
 				// floor tiles are recycled.
-				if(campoo.z > transform.position.z + 350)
+				if(theCam.transform.position.z > transform.position.z + 350)
 				{
 						Destroy(gameObject);
 				}

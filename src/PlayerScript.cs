@@ -27,7 +27,6 @@ public class PlayerScript : MonoBehaviour
 	public AudioClip boardSoundB;
 	public AudioClip boardSoundC;
 	bool playSound = true;
-	///
 	public Vector3 moveVector = new Vector3(0.3f, 0, 0.5f);
 	/// <summary>
 	/// Kept apart from transform.position because the bob offset is added to the transform only;
@@ -406,7 +405,7 @@ public class PlayerScript : MonoBehaviour
 			// even after sinking into it.
 			Vector3 startpos=new Vector3(thePosition.x, thePosition.y+7, thePosition.z);
             Ray myRay=new Ray(startpos, -Vector3.up);
-            RaycastHit myHit = new RaycastHit();
+            RaycastHit myHit;
 			int layerMask=1 << 8;      // bit shift the index of the layer (8) to get a bit mask
             if (Physics.Raycast(myRay, out myHit, 7.5f, layerMask)) {
 				slowMo=false;
@@ -432,7 +431,6 @@ public class PlayerScript : MonoBehaviour
 			// Casts back along this step's movement from 2 above the old position; a layer-8 hit
 			// inside the step is a crash.
 			myRay=new Ray (startpos2, lastPos-thePosition);
-            myHit = new RaycastHit();
 
 			float rayStrength=(lastPos-thePosition).magnitude;
 			
