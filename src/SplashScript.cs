@@ -82,7 +82,7 @@ public class SplashScript : MonoBehaviour
 	void Update () {//ANIMATE THESE PUPPIES!!!
 		// Frame picked from elapsed time, so playback speed does not depend on frame rate.
 		currentFrame=Time.time*25;
-		currentFrame %=26;
+		currentFrame %=texArray.Length;
 		
 		splashTex=texArray[(int)currentFrame];
 	}
